@@ -67,9 +67,7 @@ namespace Ixlelin.UserPanel
 					_XEventArgs.Data["LOOKUP_DATA"] = _UID02103AV.ZZLookup;
 					_XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "CLASS_CODE";
 					_UID02103AV.ZZPanels["UID02103A", "lookup"] = _UID02103AV.ZZLookup;
-					// The "column" panel value is set from ZZLookup here, not from the column
-					// name.
-					_UID02103AV.ZZPanels["UID02103A", "column"] = _UID02103AV.ZZLookup;
+					_UID02103AV.ZZPanels["UID02103A", "column"] = _UID02103AV.ZZWebOption;
 				}
 			}
 			else if (cDefined_Code == "PICKUP")
