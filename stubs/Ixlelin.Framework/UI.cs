@@ -505,7 +505,9 @@ namespace Ixlelin.Framework.UI
       {
         if (objControl.STATUS_CODE == "HIDDEN")
         {
+          html.Append("<tr hidden><td>");
           Hidden(html, objControl.Name, objControl.Text);
+          html.Append("</td></tr>");
           continue;
         }
         html.Append("<tr><th>" + E(objControl.Caption) + (objControl.Compulsory ? " <b class=\"ZZCompulsory\">*</b>" : "")
@@ -518,7 +520,8 @@ namespace Ixlelin.Framework.UI
         {
           html.Append(" value=\"" + E(objControl.Text) + "\"" + (objControl.Length > 0 ? " maxlength=\"" + objControl.Length + "\"" : ""));
         }
-        html.Append((Holds(objControl.STATUS_CODE, VIEW_STATUS_CODE) ? "" : " readonly") + "></td></tr>");
+        html.Append((Holds(objControl.STATUS_CODE, VIEW_STATUS_CODE) ? "" : objControl.INPUT_TYPE == "checkbox" ? " onclick=\"return false\"" : " readonly")
+            + "></td></tr>");
       }
       html.Append("</table><div class=\"ZZAuth\">");
       foreach (AComponent objCaption in _Form.AUTH_OBJECTS)

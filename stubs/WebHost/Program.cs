@@ -1,6 +1,8 @@
 // Stand-in for the web server (Debian's XSP does not start on this Mono): an HttpListener on 127.0.0.1
 // that hands each request for /UID02103A.aspx to the screen, the posted body merged into the query string.
 using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Configuration;
 using System.IO;
 using System.Net;
@@ -28,12 +30,22 @@ namespace WebHost
       while (true)
       {
         HttpListenerContext objContext = objListener.GetContext();
-        string cQuery = objContext.Request.Url.Query.TrimStart('?');
+        // The posted fields take the place of the address's fields of the same name.
+        NameValueCollection objFields = HttpUtility.ParseQueryString(objContext.Request.Url.Query);
         using (StreamReader objReader = new StreamReader(objContext.Request.InputStream))
         {
-          string cBody = objReader.ReadToEnd();
-          cQuery = cQuery == "" ? cBody : cBody == "" ? cQuery : cQuery + "&" + cBody;
+          NameValueCollection objPosted = HttpUtility.ParseQueryString(objReader.ReadToEnd());
+          foreach (string cName in objPosted.AllKeys)
+          {
+            objFields[cName] = objPosted[cName];
+          }
         }
+        List<string> pairs = new List<string>();
+        foreach (string cName in objFields.AllKeys)
+        {
+          pairs.Add(HttpUtility.UrlEncode(cName) + "=" + HttpUtility.UrlEncode(objFields[cName]));
+        }
+        string cQuery = String.Join("&", pairs);
         string cPage;
         try
         {
