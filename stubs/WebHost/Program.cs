@@ -1,13 +1,12 @@
 // Stand-in for the web server (Debian's XSP does not start on this Mono): an HttpListener on 127.0.0.1
 // that hands each request for /UID02103A.aspx to the screen, the posted body merged into the query string.
 using System;
-using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Text;
 using System.Web;
+using Dot.StreamObject;
 using Ixlelin.UserPanel;
 using Mono.Data.Sqlite;
 
@@ -31,21 +30,16 @@ namespace WebHost
       {
         HttpListenerContext objContext = objListener.GetContext();
         // The posted fields take the place of the address's fields of the same name.
-        NameValueCollection objFields = HttpUtility.ParseQueryString(objContext.Request.Url.Query);
+        VContexts objFields = new VContexts(objContext.Request.Url.Query);
         using (StreamReader objReader = new StreamReader(objContext.Request.InputStream))
         {
-          NameValueCollection objPosted = HttpUtility.ParseQueryString(objReader.ReadToEnd());
+          VContexts objPosted = new VContexts(objReader.ReadToEnd());
           foreach (string cName in objPosted.AllKeys)
           {
             objFields[cName] = objPosted[cName];
           }
         }
-        List<string> pairs = new List<string>();
-        foreach (string cName in objFields.AllKeys)
-        {
-          pairs.Add(HttpUtility.UrlEncode(cName) + "=" + HttpUtility.UrlEncode(objFields[cName]));
-        }
-        string cQuery = String.Join("&", pairs);
+        string cQuery = objFields.ToString();
         string cPage;
         try
         {
