@@ -389,6 +389,7 @@ namespace Ixlelin.UserPanel
       _Entity.USECURITY_CODE4 = rs.ZSECURITY_CODE4;
       _Entity.USECURITY_CODE5 = rs.ZSECURITY_CODE5;
       _Entity.USECURITY_CODE6 = rs.ZSECURITY_CODE6;
+      _Entity.USECURITY_RIGHT = rs.ZSECURITY_RIGHT;
       _Entity.DATA_STATUS_CODE = "Verified";   //VS
 
       return _Entity;
@@ -456,6 +457,7 @@ namespace Ixlelin.UserPanel
       _Entity.USECURITY_CODE4 = rs.ZSECURITY_CODE4;
       _Entity.USECURITY_CODE5 = rs.ZSECURITY_CODE5;
       _Entity.USECURITY_CODE6 = rs.ZSECURITY_CODE6;
+      _Entity.USECURITY_RIGHT = rs.ZSECURITY_RIGHT;
       
       rs.CLASS_CODE    = _Entity.CLASS_CODE   ;
       rs.CLASS_NAME01    = _Entity.CLASS_NAME01   ;
@@ -540,6 +542,7 @@ namespace Ixlelin.UserPanel
         _Entity.USECURITY_CODE4 = rs.ZSECURITY_CODE4;
         _Entity.USECURITY_CODE5 = rs.ZSECURITY_CODE5;
         _Entity.USECURITY_CODE6 = rs.ZSECURITY_CODE6;
+        _Entity.USECURITY_RIGHT = rs.ZSECURITY_RIGHT;
 
         _Entity.DATA_STATUS_CODE = "Verified";  //VS
       }

@@ -95,8 +95,8 @@ namespace Ixlelin.Framework.Business
   }
 
   /// <summary>
-  /// A SELECT of TABLE.COLUMN items and the filters added to it; Make hands its values to the context
-  /// for the QueryRows that runs SQLStatement.
+  /// A SELECT of TABLE.COLUMN items and the filters added to it; Make puts them before a trailing
+  /// ORDER BY and hands their values to the context for the QueryRows that runs SQLStatement.
   /// </summary>
   public class ZZQLite
   {
@@ -147,7 +147,9 @@ namespace Ixlelin.Framework.Business
     }
     public void Make()
     {
-      SQLStatement = _Select + (_Filters.Count > 0 ? " WHERE " + String.Join(" AND ", _Filters) : "");
+      Match objOrderBy = Regex.Match(_Select, @"\s+ORDER\s+BY\s.*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+      SQLStatement = _Select.Substring(0, _Select.Length - objOrderBy.Length)
+          + (_Filters.Count > 0 ? " WHERE " + String.Join(" AND ", _Filters) : "") + objOrderBy.Value;
       _Trans.STATEMENT_VALUES[SQLStatement] = _Values.ToArray();
     }
   }

@@ -367,7 +367,9 @@ namespace Ixlelin.Framework.UI
       html.Append("</table><div class=\"ZZPages\">");
       for (int p = 1; pages > 1 && p <= pages; p++)
       {
-        html.Append("<button type=\"submit\" onclick=\"this.form." + Name + "_PAGE.value='" + p + "'\"" + (p == page ? " disabled" : "") + ">" + p + "</button>");
+        // A page button reads the class on screen again (RETRIEVE), so it stays with its buttons and captions.
+        html.Append("<button type=\"submit\" onclick=\"" + Window.E("this.form." + Name + "_PAGE.value='" + p + "';ZZEvent('RETRIEVE','VIEW','')") + "\""
+            + (p == page ? " disabled" : "") + ">" + p + "</button>");
       }
       html.Append("</div>");
     }

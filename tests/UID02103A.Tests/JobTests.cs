@@ -15,7 +15,7 @@ namespace UID02103A.Tests
     [Fact]
     public void OpenShowsFormLookupCaptionsToolbarAndOnePageOfTheGrid()
     {
-      string sql = "WITH RECURSIVE n(i) AS (SELECT 10 UNION ALL SELECT i + 1 FROM n WHERE i < 25) "
+      string sql = "WITH RECURSIVE n(i) AS (SELECT 25 UNION ALL SELECT i - 1 FROM n WHERE i > 10) "
           + "INSERT INTO CLASSTM (CLASS_CODE, CLASS_NAME01) SELECT 'K' || i, 'Class ' || i FROM n";
       Screen screen = new Screen(sql).Open();
       Assert.Contains("<th>Class code <b class=\"ZZCompulsory\">*</b></th>", screen.Page);
@@ -26,7 +26,11 @@ namespace UID02103A.Tests
       Assert.Equal(15, screen.Grid.Count);
       Assert.Equal("K10", screen.Grid[0]);
       Assert.Contains(">2</button>", screen.Page);
-      Assert.Equal(new[] { "K25" }, screen.Post("", "", "Wxf_PAGE", "2").Grid);
+      screen.Post("RETRIEVE;FIRST", "VIEW").Click("2");
+      Assert.Equal(new[] { "K25" }, screen.Grid);
+      Assert.Equal("K10", screen.Code);
+      Assert.Contains(">Edit</button>", screen.Page);
+      Assert.Contains(">Security right: 0</span>", screen.Page);
       Assert.Empty(screen.Errors);
     }
 
@@ -104,6 +108,7 @@ namespace UID02103A.Tests
       Assert.Equal("VIEW", screen["ZZVIEW_STATUS_CODE"]);
       Assert.Equal(new[] { ">N1" }, screen.Grid);
       Assert.Contains(">Added by: ADMIN</span>", screen.Page);
+      Assert.Contains(">Security right: 99</span>", screen.Page);
     }
 
     [Fact]

@@ -66,6 +66,22 @@ namespace UID02103A.Tests
       return Open(string.Join("&", fields.Select(f => HttpUtility.UrlEncode(f.Key) + "=" + HttpUtility.UrlEncode(f.Value))));
     }
 
+    /// <summary>Posts what the button of the caption sets in its onclick: the fields it fills and its event.</summary>
+    public Screen Click(string caption)
+    {
+      string onclick = HttpUtility.HtmlDecode(Regex.Match(Page, "onclick=\"([^\"]*)\"[^>]*>" + Regex.Escape(caption) + "</button>").Groups[1].Value);
+      List<string> nameValues = new List<string>();
+      foreach (Match set in Regex.Matches(onclick, "this\\.form\\.(\\w+)\\.value='([^']*)'"))
+      {
+        nameValues.Add(set.Groups[1].Value);
+        nameValues.Add(set.Groups[2].Value);
+      }
+      Match zzEvent = Regex.Match(onclick, "ZZEvent\\('([^']*)','([^']*)','([^']*)'\\)");
+      nameValues.Add("ZZEventOpts");
+      nameValues.Add(zzEvent.Groups[3].Value);
+      return Post(zzEvent.Groups[1].Value, zzEvent.Groups[2].Value, nameValues.ToArray());
+    }
+
     public Dictionary<string, string> Fields()
     {
       Dictionary<string, string> fields = new Dictionary<string, string>();
