@@ -174,7 +174,7 @@ namespace Ixlelin.UserPanel
       
       QueryRows _QueryRows = new QueryRows(this.Trans);
                 _QueryRows.CommandText          = _QLite.SQLStatement;
-                _QueryRows.Top                  = 10;
+                _QueryRows.Top                  = objEventArgs.Top;
                 _QueryRows.Open();
 
       Wxf _Wxf = new Wxf();

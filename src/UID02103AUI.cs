@@ -249,8 +249,11 @@ namespace Ixlelin.UserPanel
 			finally
 			{
 				// This always runs, after any commit or rollback. If the StreamContext constructor
-				// throws, Trans may still hold an earlier value or null.
-				Trans.Close();
+				// throws, Trans may still be null, and there is nothing to close.
+				if (Trans != null)
+				{
+					Trans.Close();
+				}
 				ZZTrace.Debug(ZFILE_NAME, "Finally");
 			}
 		}

@@ -185,7 +185,7 @@ namespace Ixlelin.UserPanel
 
         // BEGIN -- แก้ไข Code สำหรับ Check กรณีเลือก Option "ZZLOOKUP_ANY_COLUMN" ให้ซ่อน Option ที่เหลือ
         this._WebOption.STATUS_CODE = "HIDDEN";
-        this._WebOption.VIEW_STAGEU_CODE = "HIDDEN";
+        this._WebOption.VIEW_STATUS_CODE = "HIDDEN";
         // END -- แก้ไข Code สำหรับ Check กรณีเลือก Option "ZZLOOKUP_ANY_COLUMN" ให้ซ่อน Option ที่เหลือ
       }
 

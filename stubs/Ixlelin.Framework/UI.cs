@@ -240,7 +240,6 @@ namespace Ixlelin.Framework.UI
     public string Text = "";
     public string STATUS_CODE = "";
     public string VIEW_STATUS_CODE = "";
-    public string VIEW_STAGEU_CODE = "";
     public void Add(string cValue, string cCaption)
     {
       OPTIONS.Add(new string[] { cValue, cCaption });

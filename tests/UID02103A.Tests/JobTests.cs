@@ -156,7 +156,8 @@ namespace UID02103A.Tests
     [Fact]
     public void SearchGivesTheFilteredRowsWithTheirKeys()
     {
-      new Screen(CLASSES);
+      new Screen(CLASSES, "WITH RECURSIVE n(i) AS (SELECT 10 UNION ALL SELECT i + 1 FROM n WHERE i < 21) "
+          + "INSERT INTO CLASSTM (CLASS_CODE, CLASS_NAME01) SELECT 'K' || i, 'Class ' || i FROM n");
       UID02103AM model = new UID02103AM();
       model.Trans = new StreamContext(Screen.DB);
       model.ZZLOGON_ID = "ADMIN";
@@ -167,6 +168,9 @@ namespace UID02103A.Tests
       UID02103AE found = model.Search(args, new UID02103AE());
       Assert.Equal(new[] { "B2" }, found.Wxf.ROWS.Select(r => r["CLASS_CODE"]));
       Assert.Equal("Q0xBU1NfQ09ERT1CMg==", found.Wxf.ROWS[0]["PK_DATA"]);
+      XEventArgs top = new XEventArgs();
+      top.Top = 11;
+      Assert.Equal(11, model.Search(top, new UID02103AE()).Wxf.ROWS.Count);
     }
   }
 }
