@@ -11,13 +11,14 @@ namespace UID02103A.Tests
   public class JobTests
   {
     public const string CLASSES = "INSERT INTO CLASSTM (CLASS_CODE, CLASS_NAME01) VALUES ('A1', 'Alpha'), ('B2', 'Beta'), ('C3', 'Gamma')";
+    // K25 down to K10, inserted out of code order: more than one grid page.
+    public const string K_CLASSES = "WITH RECURSIVE n(i) AS (SELECT 25 UNION ALL SELECT i - 1 FROM n WHERE i > 10) "
+        + "INSERT INTO CLASSTM (CLASS_CODE, CLASS_NAME01) SELECT 'K' || i, 'Class ' || i FROM n";
 
     [Fact]
     public void OpenShowsFormLookupCaptionsToolbarAndOnePageOfTheGrid()
     {
-      string sql = "WITH RECURSIVE n(i) AS (SELECT 25 UNION ALL SELECT i - 1 FROM n WHERE i > 10) "
-          + "INSERT INTO CLASSTM (CLASS_CODE, CLASS_NAME01) SELECT 'K' || i, 'Class ' || i FROM n";
-      Screen screen = new Screen(sql).Open();
+      Screen screen = new Screen(K_CLASSES).Open();
       Assert.Contains("<th>Class code <b class=\"ZZCompulsory\">*</b></th>", screen.Page);
       Assert.Equal("ZZLOOKUP_ANY_COLUMN", screen["Txt_Quick_Field"]);
       Assert.Contains(">Security code 1: </span>", screen.Page);
@@ -156,8 +157,7 @@ namespace UID02103A.Tests
     [Fact]
     public void SearchGivesTheFilteredRowsWithTheirKeys()
     {
-      new Screen(CLASSES, "WITH RECURSIVE n(i) AS (SELECT 10 UNION ALL SELECT i + 1 FROM n WHERE i < 21) "
-          + "INSERT INTO CLASSTM (CLASS_CODE, CLASS_NAME01) SELECT 'K' || i, 'Class ' || i FROM n");
+      new Screen(CLASSES, K_CLASSES);
       UID02103AM model = new UID02103AM();
       model.Trans = new StreamContext(Screen.DB);
       model.ZZLOGON_ID = "ADMIN";
