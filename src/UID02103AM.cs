@@ -180,10 +180,8 @@ namespace Ixlelin.UserPanel
       Wxf _Wxf = new Wxf();
       _Wxf.XDeclareStart();
 
-      AttributeMapping _AttributeMapping;    
-      foreach (AttributeMapping AM in _QLite.AttributeMappings)
+      foreach (AttributeMapping _AttributeMapping in _QLite.AttributeMappings)
       {
-        _AttributeMapping = (AttributeMapping)AM;
         _Wxf.XDeclare(_AttributeMapping);
       }
       _Wxf.XDeclareFinal();
@@ -200,8 +198,7 @@ namespace Ixlelin.UserPanel
         _PK_DATA = "";
         _Wxf.AddNew();
         _ColumnIndex = 0;
-        foreach (AttributeMapping AM in _QLite.AttributeMappings) {
-          _AttributeMapping = (AttributeMapping)AM;
+        foreach (AttributeMapping _AttributeMapping in _QLite.AttributeMappings) {
           _VAL      = _QueryRows[_ColumnIndex];
           _Wxf[_AttributeMapping.Name] = _VAL;
           
@@ -309,9 +306,9 @@ namespace Ixlelin.UserPanel
           foreach (string ColumnName in ColumnNames) {
             if (objEventArgs.Data.Count > 1)
             {
-              Condition _MutiCondition;
-              _MutiCondition = objCondition.NewCondition();
-              _MutiCondition.Expression(ColumnName, LOOKUP_DATA);
+              Condition _MultiCondition;
+              _MultiCondition = objCondition.NewCondition();
+              _MultiCondition.Expression(ColumnName, LOOKUP_DATA);
             }
             else
             {
@@ -374,7 +371,7 @@ namespace Ixlelin.UserPanel
       }
 
       // [加入 key 值]
-      CLASSTMEntity   rs = (CLASSTMEntity)_RS[0];
+      CLASSTMEntity   rs = _RS[0];
       Dot.StreamObject.ZZTrace.IXLELIN_DEBUG_LOG = true;
       _Entity.CLASS_CODE    = rs.CLASS_CODE   ;
       _Entity.CLASS_NAME01  = rs.CLASS_NAME01 ;
@@ -613,7 +610,7 @@ namespace Ixlelin.UserPanel
     }
     #endregion  end of  *** 刪  除  單  筆 ***
     
-    public UID02103AE UserDefine(XEventArgs cMethod, UID02103AE _Entity){
+    public UID02103AE UserDefine(XEventArgs objEventArgs, UID02103AE _Entity){
       return _Entity;
     }
 
