@@ -263,7 +263,6 @@ namespace Ixlelin.UserPanel
 			// DbName, the event args and the status code must be copied from the view before
 			// Process runs, because the transaction uses DbName.
 			DbName = _UID02103AV.DbName;
-			DbName = _UID02103AV.DbName;
 			ZZEventArgs = _UID02103AV.ZZEventArgs;
 			ZZVIEW_STATUS_CODE = _UID02103AV.ZZVIEW_STATUS_CODE;
 			_UID02103AM.ZZLOGON_ID = _UID02103AV.ZZLOGON_ID;

@@ -363,7 +363,6 @@ namespace Ixlelin.UserPanel
       // The screen code is fixed text. It is placed on the form through AuthObject.
       this.objCLASSTM_XUID_CODE.Text = "UID02103A";
       this.oXForm.AuthObject(this.objCLASSTM_XUID_CODE);
-      string strlbl_CLASSTM_XUID_CODE = this._Captions.Caption(this.UID_CODE, "lbl_XUID_CODE");
       // Dependencies are processed and added only after every control is on the form, including
       // the custom fields.
       objXDepend.Process();
