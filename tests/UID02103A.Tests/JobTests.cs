@@ -6,7 +6,7 @@ using Xunit;
 namespace UID02103A.Tests
 {
   /// <summary>
-  /// One test a job of the screen, each through a request as the web host makes it.
+  /// What the screen does for its user, one test each, through requests as the web host makes them.
   /// </summary>
   public class JobTests
   {

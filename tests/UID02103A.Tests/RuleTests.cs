@@ -3,7 +3,7 @@ using Xunit;
 namespace UID02103A.Tests
 {
   /// <summary>
-  /// The rules, branches and error paths that the jobs rest on.
+  /// The rules, branches and error paths behind what the screen does.
   /// </summary>
   public class RuleTests
   {
